@@ -72,7 +72,7 @@ namespace MVC_MEGA_Project.Controllers
                     {
 
                         ViewBag.login = "error";
-                        return RedirectToAction("index", "Home");
+                        return View();
 
                     }
                 }
@@ -190,7 +190,7 @@ namespace MVC_MEGA_Project.Controllers
                     else
                     {
                         status.password = nppass;
-                        db.Entry(status).State = System.Data.EntityState.Modified;
+                        db.Entry(status).State = System.Data.Entity.EntityState.Modified;
                         db.SaveChanges();
                         ViewBag.fpassword = "success";
 

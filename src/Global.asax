@@ -1,0 +1,1 @@
+<%@ Application Inherits="MVC_MEGA_Project.MvcApplication" Language="C#" %>

@@ -7,7 +7,7 @@ dotnet build src -v q -nologo
 db=src/App_Data/Database1.db
 if [ "${1:-}" = test ]; then rm -f "$db"; fi
 [ -f "$db" ] || sqlite3 "$db" < src/App_Data/schema.sql
-export MAIL_LOG=/tmp/mega-mail.log
+export MAIL_LOG=/tmp/mega-mail.log MEGA_DB="$PWD/$db"
 python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:2525 > "$MAIL_LOG" 2>&1 &
 fastcgi-mono-server4 /applications=/:"$PWD/src" /socket=tcp:127.0.0.1:9000 > /tmp/mega-mono.log 2>&1 &
 nginx -p "$PWD/" -c "$PWD/nginx.conf" &

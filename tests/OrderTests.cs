@@ -1,0 +1,47 @@
+using System.Diagnostics;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class OrderTests
+{
+    readonly Site site = new Site();
+    readonly string name = Site.NewName();
+
+    async Task<string> ViewOrder(string date) => (await site.Post("/Home/placeorder", ("date", date), ("peo", "10"),
+        ("ename", "Wedding"), ("efood", "Buffet"), ("etheme", "Beach"), ("vorder", "View Order"))).Page;
+
+    async Task LogIn()
+    {
+        await site.Register(name, "pw");
+        await site.LogIn(name, "pw");
+    }
+
+    [Fact]
+    public async Task ViewedOrderShowsTheTotalOfTheSeededPrices()
+    {
+        await LogIn();
+        Assert.Contains("total <b>52250</b>", await ViewOrder("2027-03-14")); // 2000 + (25 + 5000) * 10
+    }
+
+    [Fact]
+    public async Task SubmittedOrderIsStoredOnceWithTheUsersName()
+    {
+        await LogIn();
+        var fields = Regex.Matches(await ViewOrder("2027-03-14"), "hidden\" name=\"(\\w+)\" value=\"([^\"]*)\"")
+            .Select(m => (m.Groups[1].Value, m.Groups[2].Value)).Append(("porder", "SUBMIT")).ToArray();
+        Assert.Contains("(Submit)", (await site.Post("/Home/placeorder", fields)).Page);
+        Assert.Contains("(error)", (await site.Post("/Home/placeorder", fields)).Page);
+
+        var sqlite = Process.Start(new ProcessStartInfo("sqlite3", new[] { Environment.GetEnvironmentVariable("MEGA_DB")!,
+            "select username, eventdate, eventname, eventfood, people, theme from orders" })
+            { RedirectStandardOutput = true })!;
+        Assert.Single(sqlite.StandardOutput.ReadToEnd().Split('\n'), name + "|2027-03-14 00:00:00|Wedding|Buffet|10|Beach");
+    }
+
+    [Fact]
+    public async Task OrderWithAnEmptyFieldIsRefused()
+    {
+        await LogIn();
+        Assert.Contains("(empty)", await ViewOrder(""));
+    }
+}

@@ -231,7 +231,6 @@ namespace MVC_MEGA_Project.Controllers
 
                 }
                 string receiver = "contact@site.example";
-                string sampleSubject = "This is a sample email message";
 
 
                 try
@@ -246,16 +245,10 @@ namespace MVC_MEGA_Project.Controllers
 
                         var toAddress = new MailAddress(receiver);
                         string fromPassword = "password";
-                        string body = sampleSubject;
+                        string body = txtName + "<br />" + email + "<br />" + txtMessage;
 
                         var smtp = new SmtpClient
                         {
-
-                            Host = "smtp.gmail.com",
-
-                            Port = 587,
-
-                            EnableSsl = true,
 
                             DeliveryMethod = SmtpDeliveryMethod.Network,
 
@@ -274,7 +267,7 @@ namespace MVC_MEGA_Project.Controllers
 
                             IsBodyHtml = true,
 
-                            Subject = "Subject",
+                            Subject = ddlSubject,
 
                             Body = body
 
@@ -489,12 +482,11 @@ namespace MVC_MEGA_Project.Controllers
                     mail.Subject = subject;
                     mail.Body = message;
                     mail.IsBodyHtml = true;
-                    //Yahoo
+                    // the mail server named by Web.config (system.net/mailSettings)
                     try
                     {
-                        using (SmtpClient client = new SmtpClient("smtp.mail.yahoo.com", 465))
+                        using (SmtpClient client = new SmtpClient())
                         {
-                            client.EnableSsl = true;
                             client.UseDefaultCredentials = false;
                             client.Credentials = AuthenticationDetails;
 

@@ -13,7 +13,7 @@ fastcgi-mono-server4 /applications=/:"$PWD/src" /socket=tcp:127.0.0.1:9000 > /tm
 nginx -p "$PWD/" -c "$PWD/nginx.conf" &
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 if [ "${1:-}" = test ]; then
-  until curl -s -o /dev/null http://127.0.0.1:8080/Home/Login; do sleep 1; done
+  for i in $(seq 60); do curl -s -o /dev/null http://127.0.0.1:8080/Home/Login && break; sleep 1; done
   dotnet test tests -nologo
 else
   echo "Open http://127.0.0.1:8080/"; wait

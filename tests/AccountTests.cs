@@ -12,6 +12,7 @@ public class AccountTests
         var (path, page) = await site.LogIn(name, "pw");
         Assert.Equal("/Home/Welcome", path);
         Assert.Contains("Welcome " + name, page);
+        Assert.DoesNotContain(name + "|pw", Site.Query("select username, password from logins"));
     }
 
     [Fact]
@@ -40,13 +41,15 @@ public class AccountTests
     }
 
     [Fact]
-    public async Task PasswordChangeNeedsMatchingPasswordsAndThenLogsIn()
+    public async Task PasswordChangeNeedsTheCurrentAndMatchingPasswordsAndThenLogsIn()
     {
         var name = Site.NewName();
         await site.Register(name, "old");
         var mismatch = await site.Post("/Home/Index", ("username", name), ("nwpass", "new"), ("cpass", "other"), ("uppass", "SUBMIT"));
         Assert.Contains("(not match)", mismatch.Page);
-        var changed = await site.Post("/Home/Index", ("username", name), ("nwpass", "new"), ("cpass", "new"), ("uppass", "SUBMIT"));
+        var guessed = await site.Post("/Home/Index", ("username", name), ("opass", "guess"), ("nwpass", "new"), ("cpass", "new"), ("uppass", "SUBMIT"));
+        Assert.Contains("Invalid", guessed.Page);
+        var changed = await site.Post("/Home/Index", ("username", name), ("opass", "old"), ("nwpass", "new"), ("cpass", "new"), ("uppass", "SUBMIT"));
         Assert.Contains("Password changed", changed.Page);
         Assert.Equal("/Home/Welcome", (await site.LogIn(name, "new")).Path);
     }

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -31,11 +30,7 @@ public class OrderTests
             .Select(m => (m.Groups[1].Value, m.Groups[2].Value)).Append(("porder", "SUBMIT")).ToArray();
         Assert.Contains("(Submit)", (await site.Post("/Home/placeorder", fields)).Page);
         Assert.Contains("(error)", (await site.Post("/Home/placeorder", fields)).Page);
-
-        var sqlite = Process.Start(new ProcessStartInfo("sqlite3", new[] { Environment.GetEnvironmentVariable("MEGA_DB")!,
-            "select username, eventdate, eventname, eventfood, people, theme from orders" })
-            { RedirectStandardOutput = true })!;
-        Assert.Single(sqlite.StandardOutput.ReadToEnd().Split('\n'), name + "|2027-03-14 00:00:00|Wedding|Buffet|10|Beach");
+        Assert.Single(Site.Query("select username, eventdate, eventname, eventfood, people, theme from orders"), name + "|2027-03-14 00:00:00|Wedding|Buffet|10|Beach");
     }
 
     [Fact]

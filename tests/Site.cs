@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Net;
 
 // Drives the site that run.sh started on 127.0.0.1:8080, as a browser with its own cookies would.
@@ -17,6 +18,14 @@ public class Site
 
     public Task<(string Path, string Page)> Register(string user, string pass) => Post("/Home/Index",
         ("user", user), ("pass", pass), ("email", user + "@site.example"), ("cont", "123"), ("reg", "SUBMIT"));
+
+    // Rows that sqlite3 reads from the site's database.
+    public static string[] Query(string sql)
+    {
+        var sqlite = Process.Start(new ProcessStartInfo("sqlite3", new[] { Environment.GetEnvironmentVariable("MEGA_DB")!, sql })
+            { RedirectStandardOutput = true })!;
+        return sqlite.StandardOutput.ReadToEnd().Split('\n');
+    }
 
     public Task<(string Path, string Page)> LogIn(string user, string pass) =>
         Post("/Home/Index", ("user", user), ("pass", pass), ("log", "SUBMIT"));

@@ -7,4 +7,5 @@ CREATE TABLE orders (eventdate datetime NOT NULL, eventname nvarchar NOT NULL, e
 INSERT INTO eventprices VALUES ('Wedding', 5000), ('Birthday', 1500), ('Conference', 3000);
 INSERT INTO foodprices VALUES ('Vegetarian', 20), ('Non-Vegetarian', 30), ('Buffet', 25);
 INSERT INTO themeprices VALUES ('Classic', 1000), ('Floral', 1500), ('Beach', 2000);
-INSERT INTO logins VALUES ('admin', 'admin', 'admin@site.example', 0);
+-- admin's password is admin, kept as HomeController.Hash stores it
+INSERT INTO logins VALUES ('admin', 'Wna2sYCnwajAL71+F9+pqQ==:vRlXvma79JJRPXuLIIflYG3QsjZtSrvk2hJ5bHL06Ko=', 'admin@site.example', 0);

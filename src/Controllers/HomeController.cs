@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using MVC_MEGA_Project.Models;
 using System.Net.Mail;
+using System.Security.Cryptography;
 
 namespace MVC_MEGA_Project.Controllers
 {
@@ -16,6 +17,14 @@ namespace MVC_MEGA_Project.Controllers
 
         // store chk variable in case of refresh and wrong operation 
         static int chk = 0;
+
+        // passwords are stored as "salt:hash" (PBKDF2, base 64); a stored one lends its salt to the check
+        static string Hash(string password, string stored = null)
+        {
+            using (var kdf = stored == null ? new Rfc2898DeriveBytes(password ?? "", 16, 10000)
+                : new Rfc2898DeriveBytes(password ?? "", Convert.FromBase64String(stored.Split(':')[0]), 10000))
+                return Convert.ToBase64String(kdf.Salt) + ":" + Convert.ToBase64String(kdf.GetBytes(32));
+        }
 
 
         // default actoin method of home controller (login and regitration functioning 
@@ -41,7 +50,7 @@ namespace MVC_MEGA_Project.Controllers
                 {
                     // checking for password
 
-                    if (result.password.Equals(passw))
+                    if (result.password.Equals(Hash(passw, result.password)))
                     {
 
                         //valid user password then move to next page...
@@ -50,7 +59,7 @@ namespace MVC_MEGA_Project.Controllers
 
                         //Admin...
 
-                        if (result.username.Equals("admin") && result.password.Equals("admin"))
+                        if (result.username.Equals("admin") && passw.Equals("admin"))
                         {
 
                             return RedirectToAction("control", "Admin");
@@ -132,7 +141,7 @@ namespace MVC_MEGA_Project.Controllers
 
 
                 log.username = username;
-                log.password = password;
+                log.password = Hash(password);
                 log.email = email;
                 log.contact = contact;
 
@@ -147,7 +156,7 @@ namespace MVC_MEGA_Project.Controllers
 
             string btnpass;
 
-            // when user foget the password to login
+            // when user changes the password (the current one proves who it is)
 
 
             btnpass = Request["uppass"];
@@ -178,9 +187,9 @@ namespace MVC_MEGA_Project.Controllers
                    
                     status = db.logins.Find(name);
 
-                    // invalid user name then pop the msg 
+                    // invalid user name or current password then pop the msg 
 
-                    if (status == null)
+                    if (status == null || !status.password.Equals(Hash(Request["opass"], status.password)))
                     {
 
                         ViewBag.error = "Invalid";
@@ -189,7 +198,7 @@ namespace MVC_MEGA_Project.Controllers
                     // if username exists then update a column by new password
                     else
                     {
-                        status.password = nppass;
+                        status.password = Hash(nppass);
                         db.Entry(status).State = System.Data.Entity.EntityState.Modified;
                         db.SaveChanges();
                         ViewBag.fpassword = "success";

@@ -41,6 +41,16 @@ public class AccountTests
     }
 
     [Fact]
+    public async Task RegistrationWithATakenNameOrAWordForContactIsRefused()
+    {
+        var name = Site.NewName();
+        await site.Register(name, "pw");
+        Assert.Contains("(invalid)", (await site.Register(name, "other")).Page);
+        var (_, page) = await site.Post("/Home/Index", ("user", Site.NewName()), ("pass", "pw"), ("email", "e"), ("cont", "ten"), ("reg", "SUBMIT"));
+        Assert.Contains("(invalid)", page);
+    }
+
+    [Fact]
     public async Task PasswordChangeNeedsTheCurrentAndMatchingPasswordsAndThenLogsIn()
     {
         var name = Site.NewName();

@@ -15,8 +15,8 @@ namespace MVC_MEGA_Project.Controllers
         Database1Entities2 db = new Database1Entities2();
 
 
-        // store chk variable in case of refresh and wrong operation 
-        static int chk = 0;
+        // store chk variable in the user's session in case of refresh and wrong operation 
+        int chk { get { return Session["chk"] as int? ?? 0; } set { Session["chk"] = value; } }
 
         // passwords are stored as "salt:hash" (PBKDF2, base 64); a stored one lends its salt to the check
         static string Hash(string password, string stored = null)
@@ -135,7 +135,11 @@ namespace MVC_MEGA_Project.Controllers
                 email = Request["email"];
                 a = Request["cont"];
 
-                contact = Convert.ToInt32(a);
+                if (!int.TryParse(a, out contact) || db.logins.Find(username) != null)
+                {
+                    ViewBag.reg = "invalid";
+                    return View();
+                }
 
                 login log = new login();
 
@@ -399,6 +403,11 @@ namespace MVC_MEGA_Project.Controllers
                 eventprice ep = db.eventprices.Find(en);
                 foodprice fp = db.foodprices.Find(ef);
                 themeprice tp = db.themeprices.Find(eth);
+                if (ep == null || fp == null || tp == null)
+                {
+                    ViewBag.msg = "empty";
+                    return View();
+                }
 
                 int price_of_event = ep.price;
                 int price_of_food = fp.price;
@@ -446,6 +455,7 @@ namespace MVC_MEGA_Project.Controllers
 
                 Object name = Session["uname"];
                 o.username = (string)name;
+                if (name == null) return RedirectToAction("Login");
                 db.orders.Add(o);
                 db.SaveChanges();
 

@@ -293,7 +293,7 @@ namespace MVC_MEGA_Project.Controllers
 
 
 
-                        smtp.Send(message);
+                        using (smtp) using (message) smtp.Send(message);
 
                     }
 
@@ -307,6 +307,7 @@ namespace MVC_MEGA_Project.Controllers
                 {
 
                     ViewBag.Error = "Problem";
+                    return View();
 
 
                 }

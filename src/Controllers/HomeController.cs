@@ -127,15 +127,15 @@ namespace MVC_MEGA_Project.Controllers
                 }
 
 
-                string username, password, email, a;
+                string username, password, email, contactText;
                 int contact;
 
                 username = Request["user"];
                 password = Request["pass"];
                 email = Request["email"];
-                a = Request["cont"];
+                contactText = Request["cont"];
 
-                if (!int.TryParse(a, out contact) || db.logins.Find(username) != null)
+                if (!int.TryParse(contactText, out contact) || db.logins.Find(username) != null)
                 {
                     ViewBag.reg = "invalid";
                     return View();
@@ -185,7 +185,7 @@ namespace MVC_MEGA_Project.Controllers
 
                 else
                 {
-                    login status=new login();
+                    login status;
 
                     // get the data from db by finding username
                    
@@ -360,7 +360,7 @@ namespace MVC_MEGA_Project.Controllers
         //function used to place order from Home page 
         public ActionResult placeorder()
         {
-            string vob= "h";
+            string vob;
 
             // used two btns in view page
             string po=Request["porder"];
